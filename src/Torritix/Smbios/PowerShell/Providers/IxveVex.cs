@@ -11,6 +11,7 @@ using System.Management.Automation.Provider;
 using System.Text;
 using System.Xml;
 using System.Security;
+using EnumerationOptions = System.Management.EnumerationOptions;
 
 namespace Torritix.Smbios.PowerShell.Providers
 {
@@ -3183,12 +3184,12 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                 // The dependency value is compared with spaces removed, ignoring case.
                 if (tempVal.ToString().Equals(srequiredAttValue, StringComparison.OrdinalIgnoreCase))
                 {
-                    string customMessage = string.Format("Attribute {0, -15} is not shown in tabcompletion list because its dependecy criteria {1}={2} is not met.", displayname, srequiredAttName, srequiredAttValue);
-                    WriteVerbose(customMessage);
                     return true;
                 }
                 else
                 {
+                    string customMessage = string.Format("Attribute {0, -15} is not shown in tabcompletion list because its dependecy criteria {1}={2} is not met.", displayname, srequiredAttName, srequiredAttValue);
+                    WriteVerbose(customMessage);
                     return false;
                 }
                      
@@ -3772,6 +3773,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         private bool PathIsDrive(string path)
         {
             TorritixSmbiosDriveInfo di = GetRequiredDriveInfo();
+            path = path.Replace("/", pathSeparator);
             // The path is the drive root when it equals Root or Root plus one separator.
             if (string.IsNullOrEmpty(path.Replace(di.Root, "")) ||
                 string.IsNullOrEmpty(path.Replace(di.Root + pathSeparator, "")))
@@ -4710,6 +4712,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
             /// <summary>
             /// Extracts category by removin drive:
             /// </summary>            
+            path = path.Replace("/", pathSeparator);
             path = path.Substring(path.IndexOf("\\") + 1);
             string[] pathElements = ChunkPath(path);
             if (pathElements.Length == 1)
@@ -4759,6 +4762,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         {
             // Removing Root also strips a later Root+separator, so "Root\\Cat\\Attr" splits into
             // "Cat" and "Attr".
+            path = path.Replace("/", pathSeparator);
             return path.Replace(this.PSDriveInfo.Root, "").Replace(this.PSDriveInfo.Root+pathSeparator, "").Split(pathSeparator.ToCharArray());
         }
 

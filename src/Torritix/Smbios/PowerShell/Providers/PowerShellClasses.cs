@@ -6,6 +6,10 @@ using System.Reflection;
 using System.IO;
 using System.Xml;
 using System.Security;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace Torritix.Smbios.PowerShell.Providers
 {
@@ -245,14 +249,14 @@ namespace Torritix.Smbios.PowerShell.Providers
     {
         private static readonly object LogSyncRoot = new object();
         /// <summary>
-        /// This only checks that the folder's ACL can be read. A write can still fail, and only
+        /// This creates and at once deletes a temporary file in the folder. Only
         /// UnauthorizedAccessException is treated as a refusal here.
         /// </summary>
         private static bool hasWriteAccessToFolder(string folderPath)
         {
             try
             {
-                Directory.GetAccessControl(folderPath);
+                new FileStream(Path.Combine(folderPath, Path.GetRandomFileName()), FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose).Dispose();
                 return true;
             }
             catch (UnauthorizedAccessException)
@@ -276,7 +280,7 @@ namespace Torritix.Smbios.PowerShell.Providers
             }
 
             string logFileName = "TorritixSMBProvider_Log_" + DateTime.Now.ToString("dd-MM-yyyy") + ".txt";
-            string logFilePath = AppDomain + "\\" + logFileName;
+            string logFilePath = Path.Combine(AppDomain, logFileName);
 
             // The lock serialises the exists-then-create check and the writes across threads in
             // this process only.
@@ -373,6 +377,380 @@ namespace Torritix.Smbios.PowerShell.Providers
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A dependency of an attribute on the value of another attribute, read from the metadata
+    /// XML.
+    /// </summary>
+    public struct Dependency
+    {
+        public DependencyType deptype;
+
+        public string attname;
+
+        public string attvalue;
+    }
+
+    /// <summary>
+    /// The fields of one metadata config item. DriveInfo must be set before ExtractFields, which
+    /// asks the drive's BIOS interface whether each value's token is supported.
+    /// </summary>
+    public class Attribute
+    {
+        private ConfigDataConfigDataEntryFormSetFormConfigItem cfgitem;
+
+        public TorritixSmbiosDriveInfo DriveInfo;
+
+        public string Name = string.Empty;
+
+        public string DisplayName = string.Empty;
+
+        public string Help = string.Empty;
+
+        /// <summary>
+        /// Internal and display forms of the supported values, index-aligned.
+        /// </summary>
+        public List<string> PossibleValuesInternal = new List<string>();
+
+        public List<string> PossibleValuesDisplay = new List<string>();
+
+        public List<string> UnsupportedPossibleValuesInternal = new List<string>();
+
+        public Dependency DependencyReadOnlyIfNot = new Dependency { deptype = DependencyType.Invalid };
+
+        public BiosMappingDynamic BiosMappingCI;
+
+        public Attribute(ConfigDataConfigDataEntryFormSetFormConfigItem cfgitem)
+        {
+            this.cfgitem = cfgitem;
+        }
+
+        public void ExtractFields()
+        {
+            for (int i = 0; i < cfgitem.Items.Length; i++)
+            {
+                object item = cfgitem.Items[i];
+                switch (cfgitem.ItemsElementName[i])
+                {
+                    case ItemsChoiceType1.Name:
+                        Name = (string)item;
+                        break;
+                    case ItemsChoiceType1.DisplayName:
+                        DisplayName = ((ConfigDataConfigDataEntryFormSetFormConfigItemDisplayName)item).Value;
+                        break;
+                    case ItemsChoiceType1.Help:
+                        Help = ((ConfigDataConfigDataEntryFormSetFormConfigItemHelp)item).Value;
+                        break;
+                    case ItemsChoiceType1.ValueStruct:
+                        ExtractValueStruct((ConfigDataConfigDataEntryFormSetFormConfigItemValueStruct)item);
+                        break;
+                    case ItemsChoiceType1.UnsupportedPossibleValue:
+                        // The XML holds one value per element; the PLDM rebuild in NewDrive puts a
+                        // list in this slot.
+                        if (item is string)
+                        {
+                            UnsupportedPossibleValuesInternal.Add((string)item);
+                        }
+                        else
+                        {
+                            UnsupportedPossibleValuesInternal.AddRange((IEnumerable<string>)item);
+                        }
+                        break;
+                    case ItemsChoiceType1.Dependencies:
+                        var dependencies = ((ConfigDataConfigDataEntryFormSetFormConfigItemDependencies)item).Dependency;
+                        foreach (var dependency in dependencies ?? new ConfigDataConfigDataEntryFormSetFormConfigItemDependenciesDependency[0])
+                        {
+                            if (dependency.Type == DependencyType.ReadonlyIfNot.ToString())
+                            {
+                                DependencyReadOnlyIfNot = new Dependency { deptype = DependencyType.ReadonlyIfNot, attname = dependency.Attribute, attvalue = dependency.Value };
+                            }
+                        }
+                        break;
+                    case ItemsChoiceType1.BiosMapping:
+                        var mapping = (ConfigDataConfigDataEntryFormSetFormConfigItemBiosMapping)item;
+                        BiosMappingCI.ciRead = ToFunction(mapping.Read);
+                        BiosMappingCI.ciWrite = ToFunction(mapping.Write);
+                        break;
+                }
+            }
+        }
+
+        private static CallingInterfaceFunction ToFunction(ConfigDataConfigDataEntryFormSetFormConfigItemBiosMappingFunction function)
+        {
+            CallingInterfaceFunction ci = new CallingInterfaceFunction();
+            if (function != null)
+            {
+                ci.cbClass = function.Class;
+                ci.cbSelect = function.Select;
+                ci.function = function.Function;
+            }
+            return ci;
+        }
+
+        /// <summary>
+        /// A value whose token the BIOS does not support goes to the unsupported values.
+        /// </summary>
+        private void ExtractValueStruct(ConfigDataConfigDataEntryFormSetFormConfigItemValueStruct valuestruct)
+        {
+            string value = null, display = null, token = null;
+            for (int j = 0; j < valuestruct.Items.Length; j++)
+            {
+                switch (valuestruct.ItemsElementName[j])
+                {
+                    case ItemsChoiceType.Value:
+                        value = (string)valuestruct.Items[j];
+                        break;
+                    case ItemsChoiceType.DisplayValue:
+                        display = ((ConfigDataConfigDataEntryFormSetFormConfigItemValueStructDisplayValue)valuestruct.Items[j]).Value;
+                        break;
+                    case ItemsChoiceType.TokenID:
+                        token = (string)valuestruct.Items[j];
+                        break;
+                }
+            }
+            if (value == null)
+            {
+                return;
+            }
+            if (token != null && !DriveInfo.ManagedWrapper.IsTokenSupported(ushort.Parse(token)))
+            {
+                UnsupportedPossibleValuesInternal.Add(value);
+                return;
+            }
+            PossibleValuesInternal.Add(value);
+            PossibleValuesDisplay.Add(display ?? value);
+        }
+    }
+
+    /// <summary>
+    /// Turns a SecureString password into the plain text the BIOS interface takes, and wipes
+    /// that plain copy once the write is done.
+    /// </summary>
+    public static class BIOSPwd
+    {
+        private static readonly ConditionalWeakTable<string, object> unsecured = new ConditionalWeakTable<string, object>();
+
+        public static string ToUnsecureString(SecureString securePassword)
+        {
+            IntPtr ptr = Marshal.SecureStringToGlobalAllocUnicode(securePassword);
+            try
+            {
+                string plain = Marshal.PtrToStringUni(ptr);
+                unsecured.AddOrUpdate(plain, null);
+                return plain;
+            }
+            finally
+            {
+                Marshal.ZeroFreeGlobalAllocUnicode(ptr);
+            }
+        }
+
+        /// <summary>
+        /// Overwrites in place a string that ToUnsecureString returned; any other string, such
+        /// as the caller's own -Password value, is left alone.
+        /// </summary>
+        public static void ClearString(string plain)
+        {
+            object unused;
+            if (plain != null && unsecured.TryGetValue(plain, out unused))
+            {
+                MemoryMarshal.AsMemory(plain.AsMemory()).Span.Clear();
+                unsecured.Remove(plain);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A category of the drive, as Get-ChildItem and Get-Item show it.
+    /// </summary>
+    public class SmbiosCategory
+    {
+        public string Category;
+
+        public string Description;
+
+        public SmbiosCategory(string title, string help)
+        {
+            Category = title;
+            Description = help;
+        }
+
+        public PSObject Format()
+        {
+            return IxveVex.newObjectFast(new Hashtable { { "Category", Category }, { "Description", Description } });
+        }
+    }
+
+    /// <summary>
+    /// An attribute with its current, possible and unsupported values.
+    /// </summary>
+    public class SmbiosAttribute
+    {
+        public string Attribute { get; set; }
+
+        public string CurrentValue { get; set; }
+
+        public List<string> PossibleValues { get; set; }
+
+        public List<string> UnsupportedPossibleValues { get; set; }
+
+        private string displayName;
+
+        private string setByPLDM;
+
+        private string help;
+
+        public SmbiosAttribute(string attribute, string currentValue, string displayName, string setByPLDM,
+            List<string> possibleValues, List<string> unsupportedPossibleValues, string help)
+        {
+            Attribute = attribute;
+            CurrentValue = currentValue;
+            this.displayName = displayName;
+            this.setByPLDM = setByPLDM;
+            PossibleValues = possibleValues;
+            UnsupportedPossibleValues = unsupportedPossibleValues;
+            this.help = help;
+        }
+
+        public PSObject Format()
+        {
+            return IxveVex.newObjectFast(new Hashtable
+            {
+                { "Attribute", Attribute }, { "DisplayName", displayName }, { "CurrentValue", CurrentValue },
+                { "PossibleValues", PossibleValues }, { "UnsupportedPossibleValues", UnsupportedPossibleValues },
+                { "Description", help }, { "SetByPLDM", setByPLDM }
+            });
+        }
+    }
+
+    /// <summary>
+    /// An attribute whose current value is a list of records: the peak shift days, the advanced
+    /// battery charge days, the HDDs or the boot devices.
+    /// </summary>
+    public class SmbiosOrderedList<T>
+    {
+        public T[] CurrentValue { get; set; }
+
+        private string attribute;
+
+        private string help;
+
+        private string displayName;
+
+        private string setByPLDM;
+
+        public SmbiosOrderedList(string attribute, string help, string displayName, string setByPLDM)
+        {
+            this.attribute = attribute;
+            this.help = help;
+            this.displayName = displayName;
+            this.setByPLDM = setByPLDM;
+        }
+
+        public PSObject Format()
+        {
+            return IxveVex.newObjectFast(new Hashtable
+            {
+                { "Attribute", attribute }, { "DisplayName", displayName }, { "CurrentValue", CurrentValue },
+                { "Description", help }, { "SetByPLDM", setByPLDM }
+            });
+        }
+    }
+
+    public class PeakShiftConfiguration : SmbiosOrderedList<PeakShiftDayConfig>
+    {
+        public PeakShiftConfiguration(string attribute, string help, string displayName, string setByPLDM)
+            : base(attribute, help, displayName, setByPLDM)
+        {
+        }
+    }
+
+    public class AdvancedBatteryConfiguration : SmbiosOrderedList<AdvBatteryDayConfig>
+    {
+        public AdvancedBatteryConfiguration(string attribute, string help, string displayName, string setByPLDM)
+            : base(attribute, help, displayName, setByPLDM)
+        {
+        }
+    }
+
+    public class HDDsInfo : SmbiosOrderedList<HDDInfo>
+    {
+        public HDDsInfo(string attribute, string help, string displayName, string setByPLDM)
+            : base(attribute, help, displayName, setByPLDM)
+        {
+        }
+    }
+
+    public class BootDeviceSequence : SmbiosOrderedList<BootDevice>
+    {
+        public BootDeviceSequence(string attribute, string help, string displayName, string setByPLDM)
+            : base(attribute, help, displayName, setByPLDM)
+        {
+        }
+    }
+
+    public class PeakShiftDayConfig
+    {
+        public string Day { get; set; }
+
+        public string StartTime { get; set; }
+
+        public string EndTime { get; set; }
+
+        public string ChargeStartTime { get; set; }
+    }
+
+    public class AdvBatteryDayConfig
+    {
+        public string Day { get; set; }
+
+        public string BeginningOfDay { get; set; }
+
+        public string WorkPeriod { get; set; }
+    }
+
+    public class HDDInfo
+    {
+        public int Index { get; private set; }
+
+        public string HDDName { get; private set; }
+
+        public string Present { get; private set; }
+
+        public string PwdProtected { get; private set; }
+
+        public string PendingRestart { get; private set; }
+
+        public string AdminOnlyChange { get; private set; }
+
+        public string SecureEraseSupported { get; private set; }
+
+        public string SecureEraseEnabled { get; private set; }
+
+        public HDDInfo(int index, string hddName, string present, string pwdProtected, string pendingRestart,
+            string adminOnlyChange, string secureEraseSupported, string secureEraseEnabled)
+        {
+            Index = index;
+            HDDName = hddName;
+            Present = present;
+            PwdProtected = pwdProtected;
+            PendingRestart = pendingRestart;
+            AdminOnlyChange = adminOnlyChange;
+            SecureEraseSupported = secureEraseSupported;
+            SecureEraseEnabled = secureEraseEnabled;
+        }
+    }
+
+    public class BootDevice
+    {
+        public byte DeviceNumber { get; set; }
+
+        public string IsActive { get; set; }
+
+        public string DeviceName { get; set; }
+
+        public string ShortForm { get; set; }
     }
 
 }
