@@ -145,7 +145,7 @@ namespace Torritix.CommandConfigure.Wrapper
         public void GetCurrentValue(string category, string name, out string value)
         {
             XElement item = Find(name);
-            PldmAttribute pldm = item == null ? null : Pldm((string)item.Element("Name"));
+            PldmAttribute pldm = Pldm(name);
             value = null;
             if (pldm != null)
             {
@@ -161,7 +161,8 @@ namespace Torritix.CommandConfigure.Wrapper
         public int GetAttributeDetails(string name, uint type, ref string displayName, ref string currentSetting,
             ref string displayName2, ref List<string> possibleValues)
         {
-            PldmAttribute pldm = Pldm(name);
+            // The firmware knows a PLDM attribute by one name only.
+            PldmAttribute pldm = device.PldmAttributes.Find(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
             if (pldm == null)
             {
                 return Failure;
@@ -417,9 +418,14 @@ namespace Torritix.CommandConfigure.Wrapper
             }
         }
 
+        /// <summary>
+        /// The PLDM attribute known by this name, or by the Name or AliasName of its metadata item.
+        /// </summary>
         private PldmAttribute Pldm(string name)
         {
-            return device.PldmAttributes.Find(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            XElement item = Find(name);
+            string[] names = item == null ? new[] { name } : new[] { name, (string)item.Element("Name"), (string)item.Element("AliasName") };
+            return device.PldmAttributes.Find(p => names.Contains(p.Name, StringComparer.OrdinalIgnoreCase));
         }
 
         private string NameOf(string name)

@@ -164,6 +164,10 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
             Assert.Empty(s.Set("TorritixSmbios:\\PowerManagement\\usbpowershare", "disabled"));
             Assert.Equal("Disabled", s.Value("TorritixSmbios:\\PowerManagement\\UsbPowerShare"));
             Assert.Equal(new[] { "InvalidPossibleValue" }, s.Set("TorritixSmbios:\\PowerManagement\\UsbPowerShare", "Auto"));
+            PSObject wake = s.Item("TorritixSmbios:\\SystemConfiguration\\UsbWakeSupport");
+            Assert.Equal(new object[] { "UsbWake", "USB Wake Support (PLDM)", "Yes" }, new[] { "Attribute", "DisplayName", "SetByPLDM" }.Select(p => Property(wake, p)));
+            Assert.Empty(s.Set("TorritixSmbios:\\SystemConfiguration\\UsbWakeSupport", "Enabled"));
+            Assert.Equal("Enabled", s.Value("TorritixSmbios:\\SystemConfiguration\\UsbWake"));
             Assert.Equal("Yes", Property(s.Item("TorritixSmbios:\\PreEnabled\\BatteryHealthPrediction"), "SetByPLDM"));
             Assert.Equal("No", Property(s.Item("TorritixSmbios:\\PreEnabled\\FOTA"), "SetByPLDM"));
 

@@ -22,6 +22,8 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
     {
         public static readonly string Folder = AppContext.BaseDirectory;
 
+        private readonly List<string> files = new List<string>();
+
         private readonly System.Management.Automation.PowerShell shell = System.Management.Automation.PowerShell.Create(InitialSessionState.CreateDefault2());
 
         public Session(Action<JsonNode> change = null, string metadata = null, string description = null)
@@ -33,15 +35,21 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
                 device["Metadata"] = Path.Combine(Folder, "SampleMetadata.xml");
                 if (metadata != null)
                 {
-                    device["Metadata"] = Path.GetTempFileName();
+                    device["Metadata"] = Temporary();
                     File.WriteAllText((string)device["Metadata"], metadata);
                 }
                 change?.Invoke(device);
-                description = Path.GetTempFileName();
+                description = Temporary();
                 File.WriteAllText(description, device.ToJsonString());
             }
             Environment.SetEnvironmentVariable("TORRITIX_SMBIOS_DEVICE", description);
             Run("Import-Module '" + Path.Combine(Folder, "Torritix.Smbios.PowerShell.Providers.dll") + "'");
+        }
+
+        private string Temporary()
+        {
+            files.Add(Path.GetTempFileName());
+            return files[files.Count - 1];
         }
 
         public Collection<PSObject> Run(string script)
@@ -107,6 +115,7 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
         public void Dispose()
         {
             shell.Dispose();
+            files.ForEach(File.Delete);
             Environment.SetEnvironmentVariable("TORRITIX_SMBIOS_DEVICE", null);
         }
     }
