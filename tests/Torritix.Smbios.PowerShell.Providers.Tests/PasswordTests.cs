@@ -9,7 +9,7 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
     public class PasswordTests
     {
         private const string Admin = "TorritixSmbios:\\Security\\AdminPassword";
-        private const string System = "TorritixSmbios:\\Security\\SystemPassword";
+        private const string SystemPassword = "TorritixSmbios:\\Security\\SystemPassword";
         private const string Hdd = "TorritixSmbios:\\Security\\HDDPassword";
         private const string AutoOn = "TorritixSmbios:\\PowerManagement\\AutoOnHr";
 
@@ -55,11 +55,11 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
         {
             using var s = Protected(system: "user1234");
             Assert.Equal(new[] { "FailedToSetAdminPassword" }, s.Set(Admin, "admin123", "-Password user1234"));
-            Assert.Equal(new[] { "NewPasswordNotInRange" }, s.Set(System, "abc", "-Password user1234"));
-            Assert.Equal(new[] { "NonPrintableCharacter" }, s.Set(System, "pass\u00e9word", "-Password user1234"));
-            Assert.Equal(new[] { "SMBIOSWriteFailed" }, s.Set(System, "newpass1", "-Password wrong"));
+            Assert.Equal(new[] { "NewPasswordNotInRange" }, s.Set(SystemPassword, "abc", "-Password user1234"));
+            Assert.Equal(new[] { "NonPrintableCharacter" }, s.Set(SystemPassword, "pass\u00e9word", "-Password user1234"));
+            Assert.Equal(new[] { "SMBIOSWriteFailed" }, s.Set(SystemPassword, "newpass1", "-Password wrong"));
             Assert.Equal("Old password is not correct.", Assert.Single(s.Warnings));
-            Assert.Empty(s.Set(System, "", "-Password user1234"));
+            Assert.Empty(s.Set(SystemPassword, "", "-Password user1234"));
             Assert.Empty(s.Set(Admin, "admin123"));
         }
 

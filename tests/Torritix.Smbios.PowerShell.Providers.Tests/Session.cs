@@ -84,7 +84,7 @@ namespace Torritix.Smbios.PowerShell.Providers.Tests
         }
 
         /// <summary>
-        /// The errors of a Set-Item, then the value that Get-Item reads back.
+        /// The errors of a Set-Item.
         /// </summary>
         public List<string> Set(string path, string value, string parameters = "")
         {
