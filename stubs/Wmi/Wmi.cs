@@ -20,7 +20,7 @@ namespace System.Management
     /// <summary>
     /// One WMI instance: its properties by name, null for a property it does not have.
     /// </summary>
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         private readonly Dictionary<string, object> properties;
 
@@ -36,6 +36,10 @@ namespace System.Management
                 object value;
                 return properties.TryGetValue(propertyName, out value) ? value : null;
             }
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -885,13 +885,13 @@ namespace Torritix.Smbios.PowerShell.Providers
                                     {
                                         if (searcher != null)
                                         {
-                                            ManagementObjectCollection freeMemData = searcher.Get();
+                                            using ManagementObjectCollection freeMemData = searcher.Get();
                                             /// <summary>
                                             /// If query was successful, calculate memory size string
                                             /// </summary>
                                             if (freeMemData.Count > 0)
                                             {
-                                                ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
+                                                using ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
                                                 if (entry != null && entry["FreePhysicalMemory"] != null)
                                                 {
                                                     // FreePhysicalMemory is reported in kilobytes, so
@@ -2793,13 +2793,13 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                                                 {
                                                     if (searcher != null)
                                                     {
-                                                        ManagementObjectCollection freeMemData = searcher.Get();
+                                                        using ManagementObjectCollection freeMemData = searcher.Get();
                                                         /// <summary>
                                                         /// If query was successful, calculate memory size string
                                                         /// </summary>
                                                         if (freeMemData.Count > 0)
                                                         {
-                                                            ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
+                                                            using ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
                                                             if (entry != null && entry["FreePhysicalMemory"] != null)
                                                             {
                                                                 double free = Convert.ToInt64(entry["FreePhysicalMemory"].ToString(), 10);
@@ -3261,12 +3261,18 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
             string qualifiedbasePath = NormalizePath(basepath);
             qualifiedbasePath = RemoveDriveFromPath(qualifiedbasePath);
 
-            // With no base path the full drive-relative path is returned.
-            if (string.IsNullOrEmpty(qualifiedbasePath))
+            // A path equal to its base is relative to it as the empty path.
+            if (tempPath == qualifiedbasePath)
+            {
+                return string.Empty;
+            }
+            // With no base path, or the drive root plus one separator, the full drive-relative
+            // path is returned.
+            if (string.IsNullOrEmpty(qualifiedbasePath) || qualifiedbasePath == pathSeparator)
             {
                 return tempPath;
             }
-            if (!tempPath.Contains(qualifiedbasePath))
+            if (!tempPath.StartsWith(qualifiedbasePath + pathSeparator, StringComparison.Ordinal))
             {
                 return null;
             }
