@@ -12,7 +12,7 @@ namespace Torritix.Smbios.PowerShell.Providers
         public const string NoRoot = "NoRoot";
         public const string NewDriveNotSupported = "NewDriveNotSupported";
         public const string InvalidRootDirectory = "InvalidRootDirectory";
-        public const string IxveVexDriveExpected = "IxveVexDriveExpected";
+        public const string TorritixSmbiosProvDriveExpected = "IxveVexDriveExpected";
         public const string PathNotFound = "TorritixSmbiosPathNotFound";
         public const string InvalidPath = "InvalidPath";
         public const string SetItemForReadOnlyError = "SetItemForReadOnlyError";

@@ -578,7 +578,7 @@ namespace Torritix.Smbios.PowerShell.Providers
 
         public PSObject Format()
         {
-            return IxveVex.newObjectFast(new Hashtable { { "Category", Category }, { "Description", Description } });
+            return TorritixSmbiosProv.newObjectFast(new Hashtable { { "Category", Category }, { "Description", Description } });
         }
     }
 
@@ -615,7 +615,7 @@ namespace Torritix.Smbios.PowerShell.Providers
 
         public PSObject Format()
         {
-            return IxveVex.newObjectFast(new Hashtable
+            return TorritixSmbiosProv.newObjectFast(new Hashtable
             {
                 { "Attribute", Attribute }, { "DisplayName", displayName }, { "CurrentValue", CurrentValue },
                 { "PossibleValues", PossibleValues }, { "UnsupportedPossibleValues", UnsupportedPossibleValues },
@@ -650,7 +650,7 @@ namespace Torritix.Smbios.PowerShell.Providers
 
         public PSObject Format()
         {
-            return IxveVex.newObjectFast(new Hashtable
+            return TorritixSmbiosProv.newObjectFast(new Hashtable
             {
                 { "Attribute", attribute }, { "DisplayName", displayName }, { "CurrentValue", CurrentValue },
                 { "Description", help }, { "SetByPLDM", setByPLDM }

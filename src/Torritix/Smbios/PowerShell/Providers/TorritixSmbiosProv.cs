@@ -20,7 +20,7 @@ namespace Torritix.Smbios.PowerShell.Providers
     /// <para />Inherits from System.Management.Automation.Provider.NavigationCmdletProvider base class.
     /// </summary>
     [CmdletProvider("TorritixSmbiosProv", ProviderCapabilities.None)]
-    public class IxveVex : NavigationCmdletProvider, IPropertyCmdletProvider, ICmdletProviderSupportsHelp
+    public class TorritixSmbiosProv : NavigationCmdletProvider, IPropertyCmdletProvider, ICmdletProviderSupportsHelp
     {
         /// <summary>
         /// customized properties by provider-----START
