@@ -138,17 +138,17 @@ namespace Torritix.Smbios.PowerShell.Providers
         {
             switch (iCode)
             {
-                case 10004:
+                case DSMB_Inv_Attr_Val:
                     return "Unsupported possible value on the system.";
-                case 10000:
+                case DSMB_Sys_Pwd_Reqd:
                     return "System password is required to change the setting. Use -Password to provide the password.";
-                case 10001:
+                case DSMB_Admin_Pwd_Reqd:
                     return "Admin password is required to change the setting. Use -Password to provide the password.";
-                case 10002:
+                case DSMB_Invalid_Boot_No:
                     return "Input order contains invalid device number. Aborting the operation.";
-                case 10006:
+                case DSMB_Sys_Admin_Err:
                     return "In some machines if System password is set, you can't set Admin password.";
-                case 10005:
+                case DSMB_No_DA_Tokens:
                     return "NO token found in DA structures in SMBIOS.";
                 default:
                     return "Unknown error occured before BIOS interface could be invoked.";
@@ -196,44 +196,44 @@ namespace Torritix.Smbios.PowerShell.Providers
         {
             switch (statuscode)
             {
-                case 0:
+                case SUCCESS:
                     return "SUCCESS.";
-                case 1:
+                case FAILURE:
                     return "FAILURE.";
-                case 9:
+                case COM_FAILURE:
                     return "COM Initialization failure!!";
-                case 10:
+                case ACPI_DATA_ERR:
                     return "Couldn't get ACPI Buffer Size!!";
-                case 11:
+                case NO_BIOS_TABLES:
                     return "Unable to get BIOS tables!!";
-                case 12:
+                case AUTHENTICATION_ERROR:
                     return "Incorrect password provided!";
-                case 13:
+                case PRIVILEGE_ERROR:
                     return "Please execute this program with \"Administrator\" privileges.";
-                case 14:
+                case LOAD_LIB_ERROR:
                     return "Dependent driver libraries for BIOS interface are missing.";
-                case 3:
+                case FUNC_NOT_SUPPORTED:
                     return "Unsupported BIOS function!";
-                case 15:
+                case BIOS_COMM_ERROR:
                     return "PLDM Initialization failure.";
-                case 16:
+                case ACPI_NOT_SUPPORTED:
                     return "WMI-ACPI interface is unsupported on this platform.";
-                case 17:
+                case NOT_PROCESSED:
                     return "PLDM request not processed by BIOS.";
-                case 18:
+                case ACCESS_DENIED:
                     return "PLDM returning access denial, unable to modify attribute.";
-                case 19:
+                case INVALID_PARAM:
                     return "PLDM invalid parameter for Set operation";
-                case 6:
+                case BUFFER_TOO_SMALL:
                     return "PLDM Buffers are too small during set operation.";
-                case 20:
+                case ACCESS_FAILURE:
                     return "PLDM attributes could not be set.";
                 #region XML Errors
-                case 101:
+                case LOAD_ERROR:
                     return "Meta data file for SMBIOS could not be loaded.\n";
-                case 102:
+                case PARSE_ERROR:
                     return "Meta data file for SMBIOS could not be successfully parsed.";
-                case 103:
+                case XML_FAILURE:
                     return "Error with SMBIOS Meta data file.";
                 #endregion
                 default:

@@ -336,7 +336,7 @@ namespace Torritix.Smbios.PowerShell.Providers
             {
                 // Status 3 forces HasBIOSIntfReturnedError below to report failure, so an
                 // exception during initialisation is handled like a firmware error status.
-                ret = 3; 
+                ret = BiosIntfStatus.FUNC_NOT_SUPPORTED;
                 LogFile.AddtoLogFile(string.Format("[{0}] NewDrive initialization failed: {1}", DateTime.Now, e));
             }
             
@@ -478,7 +478,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                 // Status 0 means the firmware knew the name; any other status with
                                 // an alias present retries with the alias, and a success then
                                 // marks the item as reached through its alias.
-                                if (retAttr != 0 && i_aliasname != -1)
+                                if (retAttr != BiosIntfStatus.SUCCESS && i_aliasname != -1)
                                 {
                                     /// <summary>
                                     ///If attname is not getting recognized, we'll move to AliasName
@@ -488,7 +488,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                     , ref attribute_displayname, ref attribute_cursetting, ref attribute_displayname2, ref attribute_possiblevalues);
                                 }
 
-                                if (retAttr == 0)
+                                if (retAttr == BiosIntfStatus.SUCCESS)
                                 {
                                     /// <summary>
                                     /// Only if call succeds and there are possiblevalues from BIOS Side
@@ -3619,7 +3619,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         private bool IsPreHapiError(int cbRes1)
         {
             // Status values of 10000 and above come from the layer before the firmware call.
-            if (cbRes1 >= 10000) // PRE_HAPI error numbers
+            if (cbRes1 >= DSMBErrorCodes.DSMB_Warning_Error_base)
             {
                 errorMessage = DSMBErrorCodes.ToString(cbRes1);
                 return true;
@@ -3635,8 +3635,8 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
 
             switch (status)
             {            
-                case 0:
-                case 100:
+                case BiosIntfStatus.SUCCESS:
+                case BiosIntfStatus.XML_SUCCESS:
                     return false;
                 default:
                    return true;
