@@ -104,10 +104,7 @@ namespace Torritix.Smbios.PowerShell.Providers
         /// </summary>
         public string ToString(int errorcode, string itemtype, string name)
         {
-            string ret;
-
-            ret = itemtype + " " + name + " does not exist.";
-            return ret;
+            return itemtype + " " + name + " does not exist.";
         }
     }
     /// <summary>

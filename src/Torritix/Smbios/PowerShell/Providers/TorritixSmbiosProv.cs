@@ -368,18 +368,16 @@ namespace Torritix.Smbios.PowerShell.Providers
                 return null;
             }
 
-            TorritixSmbiosDriveInfo biosdrive = newdrive;
-
             // These flags are read once here and then consulted by AcRcvry_MultiCore_Handler for
             // every listing and lookup on this drive.
-            biosdrive.Acrcvry_Wakeonac_Flag = (biosdrive.ManagedWrapper.IsTokenSupported(ACRECOVERY_LAST));
-            biosdrive.CpuCore_TokenSupported_Flag = (biosdrive.ManagedWrapper.IsTokenSupported(CPUCORE_TOKEN));
-            biosdrive.MultiCoreSupport_Cores1_Token_Flag = (biosdrive.ManagedWrapper.IsTokenSupported(MULTICORESUPPORT_CORES1_TOKEN));
+            newdrive.Acrcvry_Wakeonac_Flag = newdrive.ManagedWrapper.IsTokenSupported(ACRECOVERY_LAST);
+            newdrive.CpuCore_TokenSupported_Flag = newdrive.ManagedWrapper.IsTokenSupported(CPUCORE_TOKEN);
+            newdrive.MultiCoreSupport_Cores1_Token_Flag = newdrive.ManagedWrapper.IsTokenSupported(MULTICORESUPPORT_CORES1_TOKEN);
 
 
             // Upper bound for the asset tag length, checked in DoLengthValidation before the
             // generic XML Min/Max check.
-            biosdrive.AssetTag_MaxLength = biosdrive.ManagedWrapper.GetAssetMaxValue();
+            newdrive.AssetTag_MaxLength = newdrive.ManagedWrapper.GetAssetMaxValue();
             
             bool isSystemPLDMCapable = false;
             foreach (var form in xmlBIOS.ConfigDataEntry.FormSet.Form)
@@ -401,7 +399,7 @@ namespace Torritix.Smbios.PowerShell.Providers
 
                         // Queried for every config item; the flag decides whether the firmware is
                         // asked for attribute details below.
-                        biosdrive.ManagedWrapper.IsBIOSPlatformPLDMCapable(ref isSystemPLDMCapable);
+                        newdrive.ManagedWrapper.IsBIOSPlatformPLDMCapable(ref isSystemPLDMCapable);
                         // PreEnabled items not listed in ExistingPreEnabledFeaturesInXml are
                         // registered as PLDM attributes without a details query.
                         if (form.Title == "PreEnabled" && !ExistingPreEnabledFeaturesInXml.Contains(attname))
@@ -473,7 +471,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                 }
 
                                 bool isBootlistOption = false;
-                                int retAttr = biosdrive.ManagedWrapper.GetAttributeDetails(attname, (uint)attrType
+                                int retAttr = newdrive.ManagedWrapper.GetAttributeDetails(attname, (uint)attrType
                                     , ref attribute_displayname, ref attribute_cursetting, ref attribute_displayname2, ref attribute_possiblevalues);
                                 // Status 0 means the firmware knew the name; any other status with
                                 // an alias present retries with the alias, and a success then
@@ -484,7 +482,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                     ///If attname is not getting recognized, we'll move to AliasName
                                     /// </summary>
                                     isBootlistOption = true;
-                                    retAttr = biosdrive.ManagedWrapper.GetAttributeDetails(attaliasname, (uint)attrType
+                                    retAttr = newdrive.ManagedWrapper.GetAttributeDetails(attaliasname, (uint)attrType
                                     , ref attribute_displayname, ref attribute_cursetting, ref attribute_displayname2, ref attribute_possiblevalues);
                                 }
 
@@ -583,7 +581,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                             // Value and DisplayValue are both set to the firmware
                                             // string, so after the rebuild the internal and
                                             // display forms of a value are the same.
-                                            ivsss1[0] = attribute_possiblevalues[itemindx - staticspcount]; ;
+                                            ivsss1[0] = attribute_possiblevalues[itemindx - staticspcount];
                                             var displayvalue =
                                                  new ConfigDataConfigDataEntryFormSetFormConfigItemValueStructDisplayValue();
                                             displayvalue.Lang = "en-US";
@@ -643,18 +641,18 @@ namespace Torritix.Smbios.PowerShell.Providers
                         // gathered so far, or null while it is still empty.
                         if (attributeusingpldm.Count > 0)
                         {
-                            biosdrive.AttributeUsingPLDM = attributeusingpldm;
+                            newdrive.AttributeUsingPLDM = attributeusingpldm;
                         }
                         else
                         {
-                            biosdrive.AttributeUsingPLDM = null;
+                            newdrive.AttributeUsingPLDM = null;
                         }
                     }
                 }
             }
             // cfgdata must be set before returning, because every path helper reads categories
             // from it.
-            biosdrive.cfgdata = xmlBIOS;
+            newdrive.cfgdata = xmlBIOS;
             foreach (ConfigDataConfigDataEntryFormSetForm form in xmlBIOS.ConfigDataEntry.FormSet.Form)
             {
                 string category = form.DisplayTitle.Value;
@@ -671,7 +669,7 @@ namespace Torritix.Smbios.PowerShell.Providers
             string message2 = string.Format("To get more help about the Torritix Command PowerShell provider, type Get-Help {0}.",
                 this.ProviderInfo.ModuleName);
             WriteVerbose(message2);
-            return biosdrive;
+            return newdrive;
         }
 
         /// <summary>
@@ -891,7 +889,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                             /// </summary>
                                             if (freeMemData.Count > 0)
                                             {
-                                                using ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
+                                                using ManagementObject entry = freeMemData.Cast<ManagementObject>().FirstOrDefault();
                                                 if (entry != null && entry["FreePhysicalMemory"] != null)
                                                 {
                                                     // FreePhysicalMemory is reported in kilobytes, so
@@ -1201,11 +1199,11 @@ namespace Torritix.Smbios.PowerShell.Providers
 
                 if (tmp.AdminPassword != null)
                 {
-                    dynamicParamAdminpwd = tmp.AdminPassword.ToString();
+                    dynamicParamAdminpwd = tmp.AdminPassword;
                 }
                 if (tmp.ATAMaximumSecurityMode != null)
                 {
-                    dynamicParamATAMaximumSecurityMode = tmp.ATAMaximumSecurityMode.ToString();
+                    dynamicParamATAMaximumSecurityMode = tmp.ATAMaximumSecurityMode;
                 }
                 KeyValuePair<string, string> AdminPassword = new KeyValuePair<string, string>("AdminPassword", dynamicParamAdminpwd);
                 KeyValuePair<string, string> ATAMaximumSecurityMode = new KeyValuePair<string, string>("ATAMaximumSecurityMode", dynamicParamATAMaximumSecurityMode);
@@ -1230,15 +1228,15 @@ namespace Torritix.Smbios.PowerShell.Providers
                 
                 if (tmp.StartTime != null)
                 {
-                    dynamicParamStartTime = tmp.StartTime.ToString();
+                    dynamicParamStartTime = tmp.StartTime;
                 }
                 if (tmp.EndTime != null)
                 {
-                    dynamicParamEndTime = tmp.EndTime.ToString();
+                    dynamicParamEndTime = tmp.EndTime;
                 }
                 if (tmp.ChargeStartTime != null)
                 {
-                    dynamicParamChargeStartTime = tmp.ChargeStartTime.ToString();
+                    dynamicParamChargeStartTime = tmp.ChargeStartTime;
                 }
                 KeyValuePair<string, string> starttimedyndata = new KeyValuePair<string, string>("StartTime",
                                                                  dynamicParamStartTime);
@@ -1269,11 +1267,11 @@ namespace Torritix.Smbios.PowerShell.Providers
                 
                 if (tmp.BeginningOfDay != null)
                 {
-                    dynamicParamBeginningOfDay = tmp.BeginningOfDay.ToString();
+                    dynamicParamBeginningOfDay = tmp.BeginningOfDay;
                 }
                 if (tmp.WorkPeriod != null)
                 {
-                    dynamicParamWorkPeriod = tmp.WorkPeriod.ToString();
+                    dynamicParamWorkPeriod = tmp.WorkPeriod;
                 }
 
                 KeyValuePair<string, string> beginningofdaydyndata = new KeyValuePair<string, string>("BeginningOfDay",
@@ -2141,11 +2139,10 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         /// </summary>
         private bool IsUnprintableChar(string attrrName,string strValue)
         {
-            string str = strValue;
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < strValue.Length; i++)
             {
 
-                char charValue = str[i];
+                char charValue = strValue[i];
                 if (!(charValue >= 32 && charValue <= 126))
                 {
 
@@ -2283,7 +2280,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         /// </summary>
         private bool ValidateHour(string hr)
         {
-            bool flag = true; ;
+            bool flag = true;
             try
             {
                 if (System.Text.RegularExpressions.Regex.IsMatch(hr.Substring(0, hr.IndexOf(":")), "^[0-9]+$"))
@@ -2331,7 +2328,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         /// </summary>
         private bool ValidateMin(string min)
         {
-            bool flag = true; ;
+            bool flag = true;
             try
             {
                 if (System.Text.RegularExpressions.Regex.IsMatch(min.Substring(min.IndexOf(":") + 1), "^[0-9]+$"))
@@ -2799,7 +2796,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                                                         /// </summary>
                                                         if (freeMemData.Count > 0)
                                                         {
-                                                            using ManagementObject entry = freeMemData.Cast<ManagementObject>().Select(x => x).FirstOrDefault();
+                                                            using ManagementObject entry = freeMemData.Cast<ManagementObject>().FirstOrDefault();
                                                             if (entry != null && entry["FreePhysicalMemory"] != null)
                                                             {
                                                                 double free = Convert.ToInt64(entry["FreePhysicalMemory"].ToString(), 10);
@@ -3182,7 +3179,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                      categoryName, srequiredAttName, out tempVal);
                 tempVal = tempVal.Replace(" ", "");
                 // The dependency value is compared with spaces removed, ignoring case.
-                if (tempVal.ToString().Equals(srequiredAttValue, StringComparison.OrdinalIgnoreCase))
+                if (tempVal.Equals(srequiredAttValue, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
@@ -3631,7 +3628,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
         {
             // errorMessage is overwritten on every call, even for success, so callers must read it
             // before calling this again.
-            errorMessage = BiosIntfStatus.ToString((int)status);
+            errorMessage = BiosIntfStatus.ToString(status);
 
             switch (status)
             {            
@@ -4275,7 +4272,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                 tempVal = tempVal.Replace(" ", "");
                 // Attributes whose dependency value does not currently hold are hidden by
                 // returning null.
-                if (!tempVal.ToString().Equals(srequiredAttValue, StringComparison.OrdinalIgnoreCase))
+                if (!tempVal.Equals(srequiredAttValue, StringComparison.OrdinalIgnoreCase))
                 {
                     string customMessage = string.Format("Attribute {0, -15} is not shown because its dependecy criteria {1}={2} is not met.", displayname, srequiredAttName, srequiredAttValue);
                     WriteVerbose(customMessage);
@@ -4440,7 +4437,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                 {
                     foreach (var cfgitem in form.ConfigItem)
                     {
-                        if (cfgitem.Type.ToString().Equals("FormReference", StringComparison.OrdinalIgnoreCase))
+                        if (cfgitem.Type.Equals("FormReference", StringComparison.OrdinalIgnoreCase))
                         {
                             categories.Add(cfgitem);
                         }
@@ -4723,7 +4720,7 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
             string[] pathElements = ChunkPath(path);
             if (pathElements.Length == 1)
             {
-                path = path.Substring(path.IndexOf("\\") + 1); ;
+                path = path.Substring(path.IndexOf("\\") + 1);
                 categorytitle = path;
                 return true;
             }
