@@ -458,7 +458,7 @@ namespace Torritix.Smbios.PowerShell.Providers
                                        attribute_displayname2 = string.Empty;
                                 List<string> attribute_possiblevalues = null;
 
-                                List<string> possiblevalues = new List<string>();
+                                List<string> unsupportedvalues = new List<string>();
 
                                 List<string> Internalvalues = new List<string>();
 
@@ -536,32 +536,32 @@ namespace Torritix.Smbios.PowerShell.Providers
                                         // Items and ItemsElementName must stay the same length and
                                         // order, because every lookup pairs them by index.
                                         idx = 0;
-                                        ItemsChoiceType1[] ict = new ItemsChoiceType1[newsetsize];
-                                        ict[idx++] = ItemsChoiceType1.Name;
+                                        ItemsChoiceType1[] elementnames = new ItemsChoiceType1[newsetsize];
+                                        elementnames[idx++] = ItemsChoiceType1.Name;
                                         
                                         if (i_aliasname != -1)
                                         {
-                                            ict[idx++] = ItemsChoiceType1.AliasName;
+                                            elementnames[idx++] = ItemsChoiceType1.AliasName;
                                         }
-                                        ict[idx++] = ItemsChoiceType1.DisplayName;
-                                        ict[idx++] = ItemsChoiceType1.BiosMapping;
-                                        ict[idx++] = ItemsChoiceType1.Help;
+                                        elementnames[idx++] = ItemsChoiceType1.DisplayName;
+                                        elementnames[idx++] = ItemsChoiceType1.BiosMapping;
+                                        elementnames[idx++] = ItemsChoiceType1.Help;
                                         if (i_dependencies != -1)
                                         {
-                                            ict[idx++] = ItemsChoiceType1.Dependencies;
+                                            elementnames[idx++] = ItemsChoiceType1.Dependencies;
                                         }
                                         // Marks the slots from staticspcount up to the last one as
                                         // ValueStruct. With 6 fixed slots and size 10, slots 6 to
                                         // 8 are ValueStruct.
-                                        for (int fsdb = staticspcount; fsdb < newsetsize - 1; fsdb++)
+                                        for (int slot = staticspcount; slot < newsetsize - 1; slot++)
                                         {
-                                            ict[idx++] = ItemsChoiceType1.ValueStruct;
+                                            elementnames[idx++] = ItemsChoiceType1.ValueStruct;
 
                                         }
                                         // The last slot holds a List<string>, not a ValueStruct,
                                         // so code reading Items by element name must not cast this
                                         // slot to ValueStruct.
-                                        ict[idx++] = ItemsChoiceType1.UnsupportedPossibleValue;
+                                        elementnames[idx++] = ItemsChoiceType1.UnsupportedPossibleValue;
                                         
                                         ConfigDataConfigDataEntryFormSetFormConfigItemValueStruct[] valstruct;
                                         /// <summary>
@@ -573,28 +573,28 @@ namespace Torritix.Smbios.PowerShell.Providers
                                         // ones; itemindx - staticspcount walks the firmware list
                                         // from 0.
                                         int itemindx = staticspcount;
-                                        ItemsChoiceType[] ich = new ItemsChoiceType[]
+                                        ItemsChoiceType[] valueelementnames = new ItemsChoiceType[]
                                         {ItemsChoiceType.Value,ItemsChoiceType.DisplayValue};
                                         for (int y = 0; y < attribute_possiblevalues.Count; y++)
                                         {
-                                            Object[] ivsss1 = new object[2];
+                                            Object[] valueitems = new object[2];
                                             // Value and DisplayValue are both set to the firmware
                                             // string, so after the rebuild the internal and
                                             // display forms of a value are the same.
-                                            ivsss1[0] = attribute_possiblevalues[itemindx - staticspcount];
+                                            valueitems[0] = attribute_possiblevalues[itemindx - staticspcount];
                                             var displayvalue =
                                                  new ConfigDataConfigDataEntryFormSetFormConfigItemValueStructDisplayValue();
                                             displayvalue.Lang = "en-US";
                                             displayvalue.Value = attribute_possiblevalues[itemindx - staticspcount];
 
-                                            ivsss1[1] = displayvalue;
+                                            valueitems[1] = displayvalue;
 
                                             /// <summary>
                                             /// Added to onlyupdate typed names,not the reference names 
                                             /// </summary>
                                             valstruct[y] = new ConfigDataConfigDataEntryFormSetFormConfigItemValueStruct();
-                                            valstruct[y].Items = ivsss1;
-                                            valstruct[y].ItemsElementName = ich;
+                                            valstruct[y].Items = valueitems;
+                                            valstruct[y].ItemsElementName = valueelementnames;
                                             itemsnew[itemindx++] = valstruct[y];
 
                                         }
@@ -607,22 +607,22 @@ namespace Torritix.Smbios.PowerShell.Providers
                                             /// Extracting unsupportedpossible values
                                             /// </summary>
 
-                                            foreach (string xyz in Internalvalues)
+                                            foreach (string internalvalue in Internalvalues)
                                             {
-                                                if (!attribute_possiblevalues.Contains(xyz))
+                                                if (!attribute_possiblevalues.Contains(internalvalue))
                                                 {
-                                                    possiblevalues.Add(xyz);
+                                                    unsupportedvalues.Add(internalvalue);
                                                 }
                                             }
 
 
                                         }
-                                        itemsnew[itemindx++] = possiblevalues;
+                                        itemsnew[itemindx++] = unsupportedvalues;
                                         // The item is replaced in place inside xmlBIOS, so every
                                         // later lookup on this drive sees the firmware-derived
                                         // values instead of the XML ones.
                                         cfgitem.Items = itemsnew;
-                                        cfgitem.ItemsElementName = ict;
+                                        cfgitem.ItemsElementName = elementnames;
                                         
                                         /// <summary>
                                         /// Register these attribute into the attributeusingpldm attribute
@@ -849,8 +849,8 @@ namespace Torritix.Smbios.PowerShell.Providers
                                 else
                                 {
                                     WriteVerbose("Boot order is sequenced as per the device number of each boot device in the bootsequence.");
-                                    BootDeviceSequence cdso = (BootDeviceSequence)expando;
-                                    WriteItemObject(cdso.Format(), path, false);
+                                    BootDeviceSequence bootdevicesequence = (BootDeviceSequence)expando;
+                                    WriteItemObject(bootdevicesequence.Format(), path, false);
                                 }
                             }
                             else
@@ -2342,10 +2342,10 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
 
                 if (flag)
                 {
-                    int minutues = 0;
-                    Int32.TryParse(min.Substring(min.IndexOf(":") + 1), out minutues);
+                    int minutes = 0;
+                    Int32.TryParse(min.Substring(min.IndexOf(":") + 1), out minutes);
 
-                    switch (minutues)
+                    switch (minutes)
                     {
                         case 0:
                         case 15:
@@ -2692,16 +2692,16 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                                         {
                                             string dspName=string.Empty;
                                             FnHelperFetchDisplayName(form, ref dspName, p.Key);
-                                            SmbiosAttribute bbatteryattribute = new SmbiosAttribute("batteryinformation", p.Value,
+                                            SmbiosAttribute batteryattribute = new SmbiosAttribute("batteryinformation", p.Value,
                                                                                                     dspName,
                                                                                                     (di.AttributeUsingPLDM != null) ? "No" : "NA",
                                                                                                       new List<string>(),
                                                                                                        new List<string>(),
                                                                                                        string.Empty);
 
-                                            bbatteryattribute.Attribute = p.Key;
-                                            bbatteryattribute.CurrentValue = p.Value;
-                                            WriteItemObject(bbatteryattribute.Format(), path, false);
+                                            batteryattribute.Attribute = p.Key;
+                                            batteryattribute.CurrentValue = p.Value;
+                                            WriteItemObject(batteryattribute.Format(), path, false);
                                         }
                                     }
                                 }
@@ -2763,8 +2763,8 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                                             }
                                             else
                                             {
-                                                BootDeviceSequence cdso = (BootDeviceSequence)expando;
-                                                WriteItemObject(cdso.Format(), path, false);
+                                                BootDeviceSequence bootdevicesequence = (BootDeviceSequence)expando;
+                                                WriteItemObject(bootdevicesequence.Format(), path, false);
                                             }
 
                                         }
@@ -3890,12 +3890,12 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                     else if (cfgitem.ItemsElementName[i] == ItemsChoiceType1.DisplayName)
                     {
                         _displayName = ((ConfigDataConfigDataEntryFormSetFormConfigItemDisplayName)cfgitem.Items[i]).Value;
-                        string id2 = _aliasName.Replace(" ", "");
-                        string id3 = _displayName.Replace(" ", "");
+                        string aliasName2 = _aliasName.Replace(" ", "");
+                        string displayName2 = _displayName.Replace(" ", "");
                         if (string.Equals(attributeName, _aliasName, StringComparison.OrdinalIgnoreCase) ||
-                            string.Equals(attributeName, id2, StringComparison.OrdinalIgnoreCase) ||
+                            string.Equals(attributeName, aliasName2, StringComparison.OrdinalIgnoreCase) ||
                             string.Equals(attributeName, _displayName, StringComparison.OrdinalIgnoreCase) ||
-                            string.Equals(attributeName, id3, StringComparison.OrdinalIgnoreCase))
+                            string.Equals(attributeName, displayName2, StringComparison.OrdinalIgnoreCase))
                         {
                             attributeName = _aliasName;
                             attributedisplayName = _displayName;
@@ -4343,10 +4343,10 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
                     bootdevseq = GetBootSequence(categoryName, displayname);
 
 
-                    BootDeviceSequence cdso = new BootDeviceSequence(displayname, help, curattribute.DisplayName,
+                    BootDeviceSequence bootdevicesequence = new BootDeviceSequence(displayname, help, curattribute.DisplayName,
                         (di.AttributeUsingPLDM != null) ? "No" : "NA");
-                    cdso.CurrentValue = bootdevseq;
-                    return cdso;
+                    bootdevicesequence.CurrentValue = bootdevseq;
+                    return bootdevicesequence;
                 }
             }
             else
@@ -4781,12 +4781,12 @@ ErrorCategory.InvalidArgument, path, errorMessage, null);
             if (!string.IsNullOrEmpty(path))
             {
                 string categorytitle = "";
-                string ussdTitle ;
+                string categorydisplayname ;
                 /// <summary>
                 /// Needed for passts-through 
                 /// </summary>
                 if (PathIsCategory(path, out categorytitle)
-                    && IsCategoryValid(categorytitle, out ussdTitle))
+                    && IsCategoryValid(categorytitle, out categorydisplayname))
                 {
                     // A trailing backslash is dropped only for known categories.
                     path = path.TrimEnd('\\');
